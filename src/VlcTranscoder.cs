@@ -1,0 +1,34 @@
+using System;
+using System.Diagnostics;
+
+namespace LanlaZa
+{
+    /// <summary>
+    /// Starts VLC headless to transcode a file to mp4; it returns true as soon as the process
+    /// starts, without waiting for it to finish.
+    /// </summary>
+    class VlcTranscoder
+    {
+        public string vlcPath;
+        public string outputPath;
+  
+        public Boolean transcode(string inFile)
+        {
+            string command = vlcPath + " c:\temp\test1.mp3 --sout='#transcode{vcodec=mp4v,acodec=mp4a}:std{access=file,mux=mp4,dst=test1.mp4}' vlc://quit";
+
+            // "-I dummy" runs VLC with no interface; the input path is quoted so that spaces
+            // survive.
+            string strIn =  @"-I dummy " + "\"" + inFile + "\"";
+            string strOut = " --sout \"#transcode{$sizestr$deintstr,vcodec=h264,vb=$bitrate, acodec=mpga,ab=$arate,channels=2,samplerate=44100}:standard{mux=mp4,dst=\"c:\\temp\\test1.mp4\",access=file}\" vlc://quit";
+            string arguments = strIn + strOut;
+
+            Process p = new Process();
+            ProcessStartInfo startInfo = new ProcessStartInfo();
+            startInfo.FileName = Properties.Settings.Default.VlcPath;
+            startInfo.Arguments = arguments;
+            p.StartInfo = startInfo;
+            p.Start();
+            return true;
+        }
+    }
+}
