@@ -1,8 +1,4 @@
 using System.Windows.Forms;
-using Hudl.FFmpeg;
-using Hudl.FFmpeg.Command;
-using Hudl.FFmpeg.Enums;
-using Hudl.FFmpeg.Settings;
 
 namespace LanlaZa
 {

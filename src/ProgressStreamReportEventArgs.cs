@@ -1,0 +1,11 @@
+using System;
+
+namespace LanlaZa
+{
+    /// <summary>
+    /// Arguments passed to a ProgressStreamReportDelegate.
+    /// </summary>
+    public class ProgressStreamReportEventArgs : EventArgs
+    {
+    }
+}
