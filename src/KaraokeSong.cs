@@ -31,9 +31,9 @@ namespace LanlaZa
             if ( filename == "None" )
                 return;
 
-            // Needs at least four '-' parts or indexing throws; a title holding '-' keeps only its
-            // first piece.
-            string[] parts = filename.Split( new[] { '-' } );
+            // Needs at least four '-' parts or indexing throws; at most four are split off, so a
+            // title holding '-' keeps the rest.
+            string[] parts = filename.Split( new[] { '-' }, 4 );
 
             this.disk = parts[ 0 ].Trim();
             this.track = parts[ 1 ].Trim();

@@ -39,15 +39,14 @@ namespace LanlaZa
         }
 
         /// <summary>
-        /// The check covers every singer, including the one at idx, so saving a singer's own
-        /// unchanged name is refused as a duplicate.
+        /// The check skips the singer at idx, so saving a singer's own unchanged name is allowed.
         /// </summary>
         public bool updateSingerName(int idx, string name)
         {
             string strName = name; ;
             foreach (Singer singr in singers)
             {
-                if (singr.name == strName)
+                if (singr != singers[idx] && singr.name == strName)
                 {
                     MessageBox.Show("A singer with that name already exists");
                     return false;
