@@ -16,7 +16,7 @@ namespace LanlaZa.Utilities
         public Renamer(string origFilename)
         {
             this.origFilename = origFilename;
-            this.rename(this.origFilename);
+            this.outFilename = this.rename(this.origFilename);
         }
 
         public string rename(string origFilename)
