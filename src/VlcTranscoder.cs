@@ -19,7 +19,7 @@ namespace LanlaZa
             // "-I dummy" runs VLC with no interface; the input path is quoted so that spaces
             // survive.
             string strIn =  @"-I dummy " + "\"" + inFile + "\"";
-            string strOut = " --sout \"#transcode{$sizestr$deintstr,vcodec=h264,vb=$bitrate, acodec=mpga,ab=$arate,channels=2,samplerate=44100}:standard{mux=mp4,dst=\"c:\\temp\\test1.mp4\",access=file}\" vlc://quit";
+            string strOut = " --sout \"#transcode{$sizestr$deintstr,vcodec=h264,vb=$bitrate, acodec=mpga,ab=$arate,channels=2,samplerate=44100}:standard{mux=mp4,dst=\"" + outputPath + "\",access=file}\" vlc://quit";
             string arguments = strIn + strOut;
 
             Process p = new Process();
