@@ -145,6 +145,7 @@ namespace LanlaZa.Tests
 
             withPlayer("karaoke", player =>
             {
+                player.sendCommnd("volume&val=100");
                 player.playKaraoke(song);
                 waitFor(() => player.sendCommnd("") != "" && player.status.state == "paused");
                 Assert.Equal(name, player.status.filename);
