@@ -223,6 +223,13 @@ namespace LanlaZa
             this.sendCommnd("volume&val=256");
 
             this.sendCommnd("in_play&input=file:///" + song.songFullPath);
+            // VLC starts the track on a thread of its own, and a pause that comes before the track
+            // plays starts it instead, so the pause waits (two seconds at most) for the track.
+            for (int tries = 0; tries < 40 && !(this.status.state == "playing" && this.status.filename == song.origFilename); tries++)
+            {
+                System.Threading.Thread.Sleep(50);
+                this.sendCommnd("");
+            }
             this.sendCommnd(PAUSE);
         }
 
