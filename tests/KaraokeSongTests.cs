@@ -1,4 +1,3 @@
-using LanlaZa;
 using Xunit;
 
 namespace LanlaZa.Tests

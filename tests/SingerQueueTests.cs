@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using LanlaZa;
 using Xunit;
 
 namespace LanlaZa.Tests

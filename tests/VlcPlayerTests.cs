@@ -6,7 +6,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using LanlaZa;
 using Xunit;
 
 namespace LanlaZa.Tests
@@ -90,7 +89,11 @@ namespace LanlaZa.Tests
 
         static void waitForPlaying(VlcPlayer player, string filename)
         {
-            waitFor(() => player.sendCommnd("") != "" && player.status.state == "playing" && player.status.filename == filename && player.status.time >= 1);
+            waitFor(() =>
+            {
+                player.sendCommnd("");
+                return player.status.state == "playing" && player.status.filename == filename && player.status.time >= 1;
+            });
         }
 
         [Fact]
@@ -147,7 +150,11 @@ namespace LanlaZa.Tests
             {
                 player.sendCommnd("volume&val=100");
                 player.playKaraoke(song);
-                waitFor(() => player.sendCommnd("") != "" && player.status.state == "paused");
+                waitFor(() =>
+                {
+                    player.sendCommnd("");
+                    return player.status.state == "paused";
+                });
                 Assert.Equal(name, player.status.filename);
                 Assert.Equal(256, player.status.volume);
 
