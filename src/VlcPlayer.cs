@@ -64,6 +64,8 @@ namespace LanlaZa
                     string bumperPlaylistPath = Properties.Settings.Default.bumperPlaylistPath;
                     if (bumperPlaylistPath != "")
                     {
+                        // Escaped once for VLC's file URI here and once more for the query in
+                        // sendCommnd, so a '%' or '#' in the path reaches VLC intact.
                         bumperPlaylistPath = this.toMRL(bumperPlaylistPath);
                         this.sendCommnd("in_play&input=file:///" + bumperPlaylistPath);
                     }

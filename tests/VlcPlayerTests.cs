@@ -184,8 +184,9 @@ namespace LanlaZa.Tests
         [Fact]
         public void BumperPlaysPlaylistWhenCreated()
         {
-            File.WriteAllText(dir + "bumper.m3u", tone(dir + "bumper one.wav") + "\n");
-            Properties.Settings.Default["bumperPlaylistPath"] = dir + "bumper.m3u";
+            // A '%' in the playlist's path has to survive both escapes.
+            File.WriteAllText(dir + "bumper 100%.m3u", tone(dir + "bumper one.wav") + "\n");
+            Properties.Settings.Default["bumperPlaylistPath"] = dir + "bumper 100%.m3u";
 
             withPlayer("karaoke", running =>
             {
