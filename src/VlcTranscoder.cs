@@ -24,7 +24,7 @@ namespace LanlaZa
 
             Process p = new Process();
             ProcessStartInfo startInfo = new ProcessStartInfo();
-            startInfo.FileName = Properties.Settings.Default.VlcPath;
+            startInfo.FileName = this.vlcPath ?? Properties.Settings.Default.VlcPath;
             startInfo.Arguments = arguments;
             p.StartInfo = startInfo;
             p.Start();
