@@ -93,6 +93,7 @@ namespace LanlaZa
                 startInfo.Arguments = "--http-port=" + this.port;
                 p.StartInfo = startInfo;
                 p.Start();
+                p.Dispose();
             }
         }
 

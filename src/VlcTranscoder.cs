@@ -28,6 +28,7 @@ namespace LanlaZa
             startInfo.Arguments = arguments;
             p.StartInfo = startInfo;
             p.Start();
+            p.Dispose();
             return true;
         }
     }
