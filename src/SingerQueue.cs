@@ -43,10 +43,9 @@ namespace LanlaZa
         /// </summary>
         public bool updateSingerName(int idx, string name)
         {
-            string strName = name; ;
             foreach (Singer singr in singers)
             {
-                if (singr != singers[idx] && singr.name == strName)
+                if (singr != singers[idx] && singr.name == name)
                 {
                     MessageBox.Show("A singer with that name already exists");
                     return false;
@@ -64,8 +63,7 @@ namespace LanlaZa
         {
             // Number is one-based, so subtracting one gives the list index. It must be current, or
             // the wrong entry is removed.
-            int intCurrentIdx = Convert.ToInt16(singr.number) - 1;
-            int intCount = singers.Count;
+            int intCurrentIdx = singr.number - 1;
 
             switch (direction)
             {
