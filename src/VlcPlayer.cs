@@ -26,7 +26,7 @@ namespace LanlaZa
         }
 
         public string playerType;
-        public VlcPlayer.Status status;
+        public Status status;
         public const string PAUSE = "pl_pause";
         public const string PLAY = "pl_play";
         public string host;
@@ -267,11 +267,10 @@ namespace LanlaZa
             // Example: length 200 and time 75 leave 125 seconds, shown as "-2:05".
             int time = Convert.ToInt16(this.status.length - this.status.time);
 
-            int minutes = Convert.ToInt16(time / 60);
+            int minutes = time / 60;
             string seconds = (time % 60).ToString();
             if (seconds.Length == 1) seconds = "0" + seconds;
-            string strTime = "-" + minutes + ":" + seconds.ToString();
-            return strTime;
+            return "-" + minutes + ":" + seconds;
 
         }
 
