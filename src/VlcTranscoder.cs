@@ -14,8 +14,6 @@ namespace LanlaZa
   
         public Boolean transcode(string inFile)
         {
-            string command = vlcPath + " c:\temp\test1.mp3 --sout='#transcode{vcodec=mp4v,acodec=mp4a}:std{access=file,mux=mp4,dst=test1.mp4}' vlc://quit";
-
             // "-I dummy" runs VLC with no interface; the input path is quoted so that spaces
             // survive.
             string strIn =  @"-I dummy " + "\"" + inFile + "\"";
